@@ -1,0 +1,81 @@
+using System;
+using System.Data.OleDb;
+using System.Windows.Forms;
+
+namespace CatChecker.Library.db.odbc
+{
+    /// <summary>
+    /// SQL Server connection by DSN; host always returns null.
+    /// </summary>
+    public class MSSQLCon : AbstractODBCCon, IOdbcConnection
+    {
+        private string _id = "MSSQLCon";
+
+        override public string id
+        {
+            get { return _id; }
+        }
+
+        private string _connectionString = null;
+
+        private const string _host = null;
+
+        #region connectionString
+
+        override public string connectionString
+        {
+            get { return _connectionString; }
+        }
+
+        #endregion connectionString
+        #region host
+
+        override public string host
+        {
+            get { return null; }
+        }
+
+        #endregion host
+
+        #region constructor
+
+        /// <summary>
+        /// Konstruktor.
+        /// </summary>
+        /// <param name="host"></param>
+        public MSSQLCon(String id, String host, String user, String pass)
+            : base()
+        {
+            _id = id;
+
+            // The driver key is placed ahead of DSN, so both are passed; values are inserted
+            // unescaped.
+            _connectionString = "DRIVER={SQL Server};"+
+                String.Format("DSN={0};UID={1};Pwd={2};", host, user, pass);
+
+            // Connects during construction, so creating the object already needs the server
+            // reachable.
+            _connect();
+        }
+
+        #endregion constructor
+        #region public methods
+
+        public void connect()
+        {
+            _connect();
+        }
+
+        public void disconnect()
+        {
+            _disconnect();
+        }
+
+        public object query(string sqlString, queryMode qMode, bool bSingleRow = false)
+        {
+            return _query(sqlString, qMode, bSingleRow);
+        }
+
+        #endregion public methods
+    }
+}
