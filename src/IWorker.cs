@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using StateViewer;
+using static CatChecker.Library.StateViewer;
 
 namespace CatChecker.Library
 {

@@ -142,7 +142,7 @@ namespace CatChecker.Library
             }
             // An ImageKey overrides ImageIndex when both are set; either one needs ImageList to be
             // non-null.
-            if (current.ImageKey != keinImageKey)
+            if ((current.ImageKey ?? keinImageKey) != keinImageKey)
             {
                 image = this.ImageList.Images[current.ImageKey];    //Prüfen ob image auf Tab definiert ist
             }
