@@ -31,5 +31,41 @@ namespace CatChecker.Library.Tests
             Assert.Matches(new Regex(@"^\[#\d{4}-\d\d-\d\d \d\d:\d\d:\d\d#\]\[pre\]WARNING: #CatChecker\.Library\.Tests\.LoggerTests# disk full\r?\n$"), line);
             File.Delete(file);
         }
+
+        [Fact]
+        public void defaultLoggerWritesTheDaysFileInLogPath()
+        {
+            LoggerFactory.InitializeLoggerInstance();
+            ILogger logger = LoggerFactory.getInstance(typeof(LoggerTests));
+            logger.LoggingActive = true;
+            logger.PrintDebugMessages = true;
+            string text = Guid.NewGuid().ToString();
+            logger.message(text);
+            logger.LoggingActive = false;
+
+            string file = LoggerGlobals.LogPath + LoggerGlobals.LogFilePrefix +
+                DateTime.Now.ToString(LoggerGlobals.LogFileDateFormat) + LoggerGlobals.LogFileSuffix;
+            Assert.Contains("]MSG: #CatChecker.Library.Tests.LoggerTests# " + text, File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void rotationDeletesPrefixedLogsOlderThanTheKeepCount()
+        {
+            DirectoryInfo folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+            string old = Path.Combine(folder.FullName, "CatChecker_" + DateTime.Now.AddDays(-10).ToString("yyyy_MM_dd") + ".log");
+            string today = Path.Combine(folder.FullName, "CatChecker_" + DateTime.Now.ToString("yyyy_MM_dd") + ".log");
+            string other = Path.Combine(folder.FullName, "other_" + DateTime.Now.AddDays(-10).ToString("yyyy_MM_dd") + ".log");
+            foreach (string file in new[] { old, today, other })
+            {
+                File.WriteAllText(file, "");
+            }
+
+            LoggerImpl.doLogRotation(folder, "CatChecker_", ".log", "yyyy_MM_dd", 5);
+
+            Assert.False(File.Exists(old));
+            Assert.True(File.Exists(today));
+            Assert.True(File.Exists(other));
+            folder.Delete(true);
+        }
     }
 }

@@ -29,8 +29,10 @@ namespace CatChecker.Library.Log
         public static void InitializeLoggerInstance()
         {
             LoggerImpl loggerInstance = LoggerImpl.Instance;
-            // The default passes a directory path, while appendToFile opens _logPath as a file.
-            loggerInstance.Initialize(LoggerGlobals.LogPath, "CAT-Checker");
+            // The default writes to the day's file in LogPath, named as doLogRotation reads it back.
+            System.IO.Directory.CreateDirectory(LoggerGlobals.LogPath);
+            loggerInstance.Initialize(LoggerGlobals.LogPath + LoggerGlobals.LogFilePrefix +
+                DateTime.Now.ToString(LoggerGlobals.LogFileDateFormat) + LoggerGlobals.LogFileSuffix, "CAT-Checker");
         }
 
         public static void InitializeLoggerInstance(string logPath, string appName, int logId = 0, string logMessagePrefix = "")

@@ -104,7 +104,7 @@ namespace CatChecker.Library.Log
                     TimeSpan daysCounter = DateTime.Now.Subtract(logfileDate);
 
                     // wenn aelter als akzeptable zeit
-                    if ((int)daysCounter.TotalDays > LoggerGlobals.LogFileKeepDayCount)
+                    if ((int)daysCounter.TotalDays > fileKeepDayCount)
                     {
                         // loeschen
                         fileItem.Delete();
