@@ -87,5 +87,23 @@ namespace CatChecker.Library.Tests
             Assert.Equal(DateTimeKind.Utc, epoch.Kind);
             Assert.Equal("10.07.2013 12:33:34", Functions.WMIDateStringToDate("20130710123334.542994+120"));
         }
+
+        [Fact]
+        public void mappedDriveGivesItsUniversalName()
+        {
+            string universal = null, connection = null, remaining = null;
+
+            Assert.True(Functions.GetUniversalName(@"z:\berichte\mai.xls", ref universal, ref connection, ref remaining));
+            Assert.Equal(@"\\fileserver\share\berichte\mai.xls", universal);
+            Assert.Equal(@"\\fileserver\share", connection);
+            Assert.Equal(@"\berichte\mai.xls", remaining);
+
+            string longPath = @"Z:\" + new string('d', 1100);
+            Assert.True(Functions.GetUniversalName(longPath, ref universal, ref connection, ref remaining));
+            Assert.Equal(@"\\fileserver\share\" + new string('d', 1100), universal);
+
+            Assert.False(Functions.GetUniversalName(@"Y:\berichte", ref universal, ref connection, ref remaining));
+            Assert.Equal("", universal + connection + remaining);
+        }
     }
 }
