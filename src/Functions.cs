@@ -51,7 +51,7 @@ namespace CatChecker.Library
 
         #region import mpr.dll
         [DllImport("mpr.dll", EntryPoint = "WNetGetUniversalName",
-            ExactSpelling = true, CharSet = CharSet.Auto, SetLastError = true)]
+            ExactSpelling = false, CharSet = CharSet.Auto, SetLastError = true)]
         private static extern int WNetGetUniversalName(
             [MarshalAs(UnmanagedType.LPTStr)] string lpLocalPath,
             INFO_LEVEL dwInfoLevel,
@@ -138,7 +138,7 @@ namespace CatChecker.Library
         /// Returns nonzero on success. The token written into phToken is a handle the caller owns.
         /// </summary>
         [DllImport("advapi32.dll", EntryPoint = "LogonUser", 
-            ExactSpelling = true, CharSet = CharSet.Auto, SetLastError = true)]
+            ExactSpelling = false, CharSet = CharSet.Auto, SetLastError = true)]
         public static extern int LogonUser(
             String lpszUsername, String lpszDomain, String lpszPassword,
             LogonType dwLogonType, LogonProvider dwLogonProvider, ref IntPtr phToken);
@@ -157,7 +157,7 @@ namespace CatChecker.Library
             Regex re = null;
             Match oMatch = null;
 
-            strRegex = @"\b(?:\d{1,3}\.){3}\d{1,3}\b";
+            strRegex = @"^(?:(?:25[0-5]|2[0-4]\d|1?\d?\d)\.){3}(?:25[0-5]|2[0-4]\d|1?\d?\d)$";
             re = new Regex(strRegex, RegexOptions.IgnoreCase);
             oMatch = re.Match(adressValue);
 
@@ -324,21 +324,20 @@ namespace CatChecker.Library
         #region unix timestamps
          public static int GetTimestamp(DateTime FromDateTime)
         {
-           // The parse uses the current culture, so "01.01.1970" depends on the date format. Local
-           // time is used rather than UTC.
-           DateTime BaseDateTime = Convert.ToDateTime("01.01.1970 00:00:00");
+           // Seconds since 1970-01-01 UTC; a local or unspecified time is converted to UTC first,
+           // and dates before 1970 give negative values.
+           DateTime BaseDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
            TimeSpan TSpan = new TimeSpan();
-           TSpan = FromDateTime.Subtract(BaseDateTime);
-           // Math.Abs makes dates before 1970 come out positive, so the value cannot be reversed.
+           TSpan = FromDateTime.ToUniversalTime().Subtract(BaseDateTime);
            // Past Int32 range (about the year 2038) the conversion throws.
-           int GetTimestamp = Convert.ToInt32(Math.Abs(TSpan.TotalSeconds));
+           int GetTimestamp = Convert.ToInt32(TSpan.TotalSeconds);
            return GetTimestamp;
         }
 
          public static DateTime GetDateFromTimestamp(int unixTimestamp)
         {
            TimeSpan TSpan = new TimeSpan();
-           DateTime BaseDateTime = Convert.ToDateTime("01.01.1970 00:00:00");
+           DateTime BaseDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
            DateTime GetDateFromTimestamp;
             if (unixTimestamp == 0)
             {
@@ -388,9 +387,7 @@ namespace CatChecker.Library
             {
                 if (sString.Contains(sSeperator))
                 {
-                    // Only the first character of the separator is used for splitting, though
-                    // Contains checks the whole separator.
-                    sTemp = sString.Split(sSeperator.ToCharArray()[0]);
+                    sTemp = sString.Split(new string[] { sSeperator }, StringSplitOptions.None);
 
                     foreach (string sInnerTemp in sTemp)
                     {

@@ -73,10 +73,13 @@ namespace CatChecker.Library.Tests
         [Fact]
         public void unixTimestampsRoundTrip()
         {
-            DateTime secondDay = new DateTime(1970, 1, 2, 0, 0, 1);
+            DateTime secondDay = new DateTime(1970, 1, 2, 0, 0, 1, DateTimeKind.Utc);
             Assert.Equal(86401, Functions.GetTimestamp(secondDay));
             Assert.Equal(secondDay, Functions.GetDateFromTimestamp(86401));
             Assert.Equal(new DateTime(1970, 1, 1), Functions.GetDateFromTimestamp(0));
+            // Before 1970 the timestamp is negative, and local times count from the same UTC base.
+            Assert.Equal(-1, Functions.GetTimestamp(new DateTime(1969, 12, 31, 23, 59, 59, DateTimeKind.Utc)));
+            Assert.Equal(86401, Functions.GetTimestamp(secondDay.ToLocalTime()));
         }
 
         [Fact]

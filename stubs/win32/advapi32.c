@@ -1,14 +1,16 @@
 /*
  * Stand-in for Windows' advapi32.dll (sign-in service), built as libadvapi32.so.
- * LogonUser accepts an account when "DOMAIN\user:password" (or "user:password" without a
- * domain) is a line of the file that ADVAPI32_STUB_ACCOUNTS names; the token is that line's number.
+ * Like Windows' advapi32.dll it has no plain LogonUser export, only the ANSI name LogonUserA
+ * (strings arrive as UTF-8 char*). It accepts an account when "DOMAIN\user:password" (or
+ * "user:password" without a domain) is a line of the file that ADVAPI32_STUB_ACCOUNTS names;
+ * the token is that line's number.
  */
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 
-int LogonUser(const char *user, const char *domain, const char *password,
+int LogonUserA(const char *user, const char *domain, const char *password,
               int logonType, int logonProvider, intptr_t *token)
 {
     const char *accounts = getenv("ADVAPI32_STUB_ACCOUNTS");

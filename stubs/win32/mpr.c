@@ -1,8 +1,9 @@
 /*
  * Stand-in for Windows' mpr.dll (network drives), built as libmpr.so.
- * WNetGetUniversalName looks the drive of a path up in the file that MPR_STUB_DRIVES names
- * (lines such as "Z: \\fileserver\share") and writes a REMOTE_NAME_INFO: three char pointers
- * followed by the strings they point at.
+ * Like Windows' mpr.dll it has no plain WNetGetUniversalName export, only the ANSI name
+ * WNetGetUniversalNameA (strings arrive as UTF-8 char*). It looks the drive of a path up in the
+ * file that MPR_STUB_DRIVES names (lines such as "Z: \\fileserver\share") and writes a
+ * REMOTE_NAME_INFO: three char pointers followed by the strings they point at.
  */
 #include <ctype.h>
 #include <stdio.h>
@@ -13,7 +14,7 @@
 #define ERROR_MORE_DATA 234
 #define ERROR_NOT_CONNECTED 2250
 
-int WNetGetUniversalName(const char *localPath, int infoLevel, void *buffer, int *bufferSize)
+int WNetGetUniversalNameA(const char *localPath, int infoLevel, void *buffer, int *bufferSize)
 {
     const char *drives = getenv("MPR_STUB_DRIVES");
     char line[1024];
