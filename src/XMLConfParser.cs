@@ -205,9 +205,10 @@ namespace CatChecker.Library
                 {
                     foreach (XmlNode domAttributeNode in domAttributeList)
                     {
-                        // Every property element needs both type and id attributes or this throws.
-                        // All matches are visited, so the last matching property wins.
-                        if ((domAttributeNode.Attributes.GetNamedItem("type").Value.Equals("value")) & (domAttributeNode.Attributes.GetNamedItem("id").Value.Equals(id)))
+                        // Every property element needs a type attribute, and those of type "value"
+                        // an id, or this throws. All matches are visited, so the last matching
+                        // property wins.
+                        if ((domAttributeNode.Attributes.GetNamedItem("type").Value.Equals("value")) && (domAttributeNode.Attributes.GetNamedItem("id").Value.Equals(id)))
                         {
                             ret = domAttributeNode.InnerText;
                         }
@@ -303,11 +304,9 @@ namespace CatChecker.Library
             {
                 List<ConfCriteriaItem> ret = new List<ConfCriteriaItem>();
                 XmlElement domAttributeNode = null;
-                // Item(1) assumes the root element is the second top-level node, such as after an
-                // XML declaration; a file without one has no second node and this throws. The id
-                // is inserted into the XPath unescaped, so an id containing a quote breaks the
-                // query.
-                domAttributeNode = (XmlElement)m_domDocument.ChildNodes.Item(1).SelectSingleNode("//property[@id='" + id + "']");
+                // The id is inserted into the XPath unescaped, so an id containing a quote breaks
+                // the query.
+                domAttributeNode = (XmlElement)m_domDocument.DocumentElement.SelectSingleNode("//property[@id='" + id + "']");
                 if (domAttributeNode != null)
                 {
                     XmlNodeList criteriaNodeList = domAttributeNode.GetElementsByTagName("criteria");
@@ -350,9 +349,7 @@ namespace CatChecker.Library
                 StateViewer.state retState = StateViewer.state.stateNeutral;
                 XmlElement domAttributeNode = null;
                 bool found = false;
-                // Same layout assumption as in getCriteriaList: the root element must be the
-                // second child of the document.
-                domAttributeNode = (XmlElement)m_domDocument.ChildNodes.Item(1).SelectSingleNode("//property[@id='" + id + "']");
+                domAttributeNode = (XmlElement)m_domDocument.DocumentElement.SelectSingleNode("//property[@id='" + id + "']");
                 if (domAttributeNode != null)
                 {
                     XmlNodeList criteriaNodeList = domAttributeNode.GetElementsByTagName("criteria");

@@ -76,6 +76,26 @@ namespace CatChecker.Library.Tests
         }
 
         [Fact]
+        public void fileWithoutDeclarationAndPropertyWithoutIdIsRead()
+        {
+            // The shipped file without its XML declaration, plus a nonvalue property with no id.
+            string text = File.ReadAllText(@"../CONF/ui.xml");
+            text = text.Substring(text.IndexOf("?>") + 2).Replace("</config>", "<property type=\"nonvalue\" unit=\"s\" /></config>");
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(Path.Combine(root, "CONF"));
+            Directory.CreateDirectory(Path.Combine(root, "work"));
+            File.WriteAllText(Path.Combine(root, "CONF", "plain.xml"), text);
+            Directory.SetCurrentDirectory(Path.Combine(root, "work"));
+
+            XMLConfParser parser = new XMLConfParser("plain");
+
+            Assert.Equal("CatChecker", parser.getItemById("title"));
+            Assert.Equal(3, parser.getCriteriaList("disk").Count);
+            Assert.Equal(StateViewer.state.stateNOK, parser.checkStateProperty("disk", 5));
+            Directory.Delete(root, true);
+        }
+
+        [Fact]
         public void checkStatePropertyTakesTheFirstMatchingCriteria()
         {
             XMLConfParser parser = new XMLConfParser();
