@@ -18,17 +18,21 @@ namespace CatChecker.Library.Tests
             logger.LoggingActive = false;
             logger.PrintDebugMessages = true;
             logger.error("hidden");
-            logger.LoggingActive = true;
-            logger.PrintDebugMessages = false;
-            logger.error("hidden");
             Assert.False(File.Exists(file));
 
-            logger.PrintDebugMessages = true;
+            // Without PrintDebugMessages only the debug lines are left out.
+            logger.LoggingActive = true;
+            logger.PrintDebugMessages = false;
+            logger.debug("hidden");
             logger.warning("disk full");
+            logger.PrintDebugMessages = true;
+            logger.debug("trace");
             logger.LoggingActive = false;
 
-            string line = File.ReadAllText(file);
-            Assert.Matches(new Regex(@"^\[#\d{4}-\d\d-\d\d \d\d:\d\d:\d\d#\]\[pre\]WARNING: #CatChecker\.Library\.Tests\.LoggerTests# disk full\r?\n$"), line);
+            string[] lines = File.ReadAllLines(file);
+            Assert.Equal(2, lines.Length);
+            Assert.Matches(new Regex(@"^\[#\d{4}-\d\d-\d\d \d\d:\d\d:\d\d#\]\[pre\]WARNING: #CatChecker\.Library\.Tests\.LoggerTests# disk full$"), lines[0]);
+            Assert.EndsWith("[pre]DEBUG: #CatChecker.Library.Tests.LoggerTests# trace", lines[1]);
             File.Delete(file);
         }
 

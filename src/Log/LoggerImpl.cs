@@ -74,13 +74,12 @@ namespace CatChecker.Library.Log
 
         public void Initialize(String logPath, String appName, int logId = 0, String logMessagePrefix = "")
         {
-            // Calling this again discards earlier settings. logId is ignored, and the event log id
-            // is reset to 0.
+            // Calling this again discards earlier settings.
             _debugLogList = new List<LoggerLogEntry>();
 
             _logPath = logPath;
             _appName = appName;
-            _ntEventLogId = 0;
+            _ntEventLogId = logId;
             _logMessagePrefix = logMessagePrefix;
         }
 
@@ -115,9 +114,9 @@ namespace CatChecker.Library.Log
 
         public void log(LoggerLogType.Type type, String msg)
         {
-            // Nothing is written unless both the debug-message flag and the active flag are set,
-            // whatever the entry type.
-            if(!_printDebugMessages || !_loggerActive)
+            // Nothing is written unless the active flag is set; debug entries also need the
+            // debug-message flag.
+            if((!_printDebugMessages && type == LoggerLogType.Type.Debug) || !_loggerActive)
             { // nothing to do here
                 return;
             }
@@ -173,18 +172,17 @@ namespace CatChecker.Library.Log
             try
             {
                 //* append log entry to LOG_PATH_AND_FILE */
-                FileStream logFS = new FileStream(_logPath, FileMode.Append);
-
-                if (logFS.CanWrite)
+                using (FileStream logFS = new FileStream(_logPath, FileMode.Append))
                 {
-                    // UTF8Encoding.Default is Encoding.Default, the system ANSI code page, not
-                    // UTF-8.
-                    Encoding Enc = UTF8Encoding.Default;
-                    byte[] buffer = Enc.GetBytes(entry.ToString() + System.Environment.NewLine);
-                    logFS.Write(buffer, 0, buffer.Length);
-                }
+                    if (logFS.CanWrite)
+                    {
+                        Encoding Enc = new UTF8Encoding();
+                        byte[] buffer = Enc.GetBytes(entry.ToString() + System.Environment.NewLine);
+                        logFS.Write(buffer, 0, buffer.Length);
+                    }
 
-                logFS.Close();
+                    logFS.Close();
+                }
             }
             catch (Exception e)
             {
