@@ -46,7 +46,7 @@ namespace CatChecker.Library.db.odbc
         public DB2Con(String id, String host, String user, String pass)
             : base()
         {
-            _id = id;
+            _id = id ?? _id;
 
             // The DSN, user and password are inserted unescaped, so a value containing ';' would
             // split into further connection-string keys.

@@ -46,12 +46,12 @@ namespace CatChecker.Library.db.odbc
         public MSSQLCon(String id, String host, String user, String pass)
             : base()
         {
-            _id = id;
+            _id = id ?? _id;
 
-            // The driver key is placed ahead of DSN, so both are passed; values are inserted
-            // unescaped.
-            _connectionString = "DRIVER={SQL Server};"+
-                String.Format("DSN={0};UID={1};Pwd={2};", host, user, pass);
+            // DSN comes first, as ODBC uses whichever of DSN and DRIVER appears first; values are
+            // inserted unescaped.
+            _connectionString = String.Format("DSN={0};", host) + "DRIVER={SQL Server};"+
+                String.Format("UID={0};Pwd={1};", user, pass);
 
             // Connects during construction, so creating the object already needs the server
             // reachable.

@@ -46,7 +46,7 @@ namespace CatChecker.Library.db.odbc
         public ORCLCon(String id, String host, String user, String pass)
             : base()
         {
-            _id = id;
+            _id = id ?? _id;
             _host = host;
 
             // A dot is taken to mean a host name, which goes to Server=; anything without a dot is
@@ -58,8 +58,9 @@ namespace CatChecker.Library.db.odbc
             }
             else
             {
-                _connectionString = "Driver={Microsoft ODBC for Oracle};"+
-                    String.Format("DSN={0};UID={1};Pwd={2};", host, user, pass);
+                // DSN comes first: of DSN and Driver, ODBC uses whichever appears first.
+                _connectionString = String.Format("DSN={0};", host) + "Driver={Microsoft ODBC for Oracle};"+
+                    String.Format("UID={0};Pwd={1};", user, pass);
             }
 
             // Connects during construction, like the other connection classes.
