@@ -73,7 +73,8 @@ namespace CatChecker.Library
             this.DrawMode = System.Windows.Forms.TabDrawMode.OwnerDrawFixed;
             this.SelTabForeColor = System.Drawing.Color.Black;
             this.SelTabBackColor = System.Drawing.Color.Empty;
-            // Second brush over the one the setter just made; the setter's brush is not disposed.
+            // Second brush over the one the setter just made, which is disposed first.
+            backBrush.Dispose();
             backBrush = new SolidBrush(_SelTabBackColor);
         }
 
@@ -146,9 +147,8 @@ namespace CatChecker.Library
             {
                 image = this.ImageList.Images[current.ImageKey];    //Prüfen ob image auf Tab definiert ist
             }
-            // Exact equality, so a State that combines Selected with other flags such as Focus
-            // counts as not selected.
-            var selected = e.State == DrawItemState.Selected;
+            // Selected may come combined with other flags such as Focus.
+            var selected = (e.State & DrawItemState.Selected) == DrawItemState.Selected;
             Rectangle imgRect = Rectangle.Empty;
             if (image != null)
             {
