@@ -180,8 +180,6 @@ namespace CatChecker.Library.Log
                         byte[] buffer = Enc.GetBytes(entry.ToString() + System.Environment.NewLine);
                         logFS.Write(buffer, 0, buffer.Length);
                     }
-
-                    logFS.Close();
                 }
             }
             catch (Exception e)
