@@ -153,13 +153,9 @@ namespace CatChecker.Library
         public static Boolean isIPAddress(string adressValue)
         {
             // IP Adresse prüfen
-            string strRegex = null;
-            Regex re = null;
-            Match oMatch = null;
-
-            strRegex = @"^(?:(?:25[0-5]|2[0-4]\d|1?\d?\d)\.){3}(?:25[0-5]|2[0-4]\d|1?\d?\d)$";
-            re = new Regex(strRegex, RegexOptions.IgnoreCase);
-            oMatch = re.Match(adressValue);
+            string strRegex = @"^(?:(?:25[0-5]|2[0-4]\d|1?\d?\d)\.){3}(?:25[0-5]|2[0-4]\d|1?\d?\d)$";
+            Regex re = new Regex(strRegex, RegexOptions.IgnoreCase);
+            Match oMatch = re.Match(adressValue);
 
             if (oMatch.Success)
             {
@@ -181,8 +177,7 @@ namespace CatChecker.Library
         /// </summary>
         public static DateTime getDateTimeFromLargeInteger(long i_timestamp)
         {
-            DateTime dateTime = DateTime.FromFileTimeUtc(i_timestamp);
-            return (dateTime);
+            return (DateTime.FromFileTimeUtc(i_timestamp));
         }
         #endregion datetime-string-parser
 
@@ -193,7 +188,7 @@ namespace CatChecker.Library
             // Copies each character; a null input throws.
             for (int i = 0; i <= plain.Length - 1; i++)
             {
-                secureString.AppendChar(plain.ToCharArray()[i]);
+                secureString.AppendChar(plain[i]);
             }
 
             return (secureString);
@@ -273,21 +268,18 @@ namespace CatChecker.Library
         {
             string output = "";
             bool first = true;
-            string item = "";
 
             if (aList.Count > 0)
             {
                 // Every item must be a string, or the cast throws.
                 foreach (string str in aList)
                 {
-                    item = str;
-
                     if (!first)
                     {
                         output += delimiter;
                     }
 
-                    output += item;
+                    output += str;
 
                     first = false;
                 }
@@ -327,30 +319,26 @@ namespace CatChecker.Library
            // Seconds since 1970-01-01 UTC; a local or unspecified time is converted to UTC first,
            // and dates before 1970 give negative values.
            DateTime BaseDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-           TimeSpan TSpan = new TimeSpan();
-           TSpan = FromDateTime.ToUniversalTime().Subtract(BaseDateTime);
+           TimeSpan TSpan = FromDateTime.ToUniversalTime().Subtract(BaseDateTime);
            // Past Int32 range (about the year 2038) the conversion throws.
-           int GetTimestamp = Convert.ToInt32(TSpan.TotalSeconds);
-           return GetTimestamp;
+           return Convert.ToInt32(TSpan.TotalSeconds);
         }
 
          public static DateTime GetDateFromTimestamp(int unixTimestamp)
         {
-           TimeSpan TSpan = new TimeSpan();
            DateTime BaseDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-           DateTime GetDateFromTimestamp;
+           DateTime dateFromTimestamp;
             if (unixTimestamp == 0)
             {
-                GetDateFromTimestamp = BaseDateTime;
+                dateFromTimestamp = BaseDateTime;
             }
             else
             {
                 // Seconds only; a negative value gives a date before 1970.
-                TSpan = new TimeSpan(0, 0, unixTimestamp);
-                GetDateFromTimestamp = BaseDateTime.Add(TSpan);
+                dateFromTimestamp = BaseDateTime.Add(new TimeSpan(0, 0, unixTimestamp));
             }
             
-           return GetDateFromTimestamp;
+           return dateFromTimestamp;
         }
 
         #endregion unix timestamps
