@@ -62,8 +62,7 @@ namespace CatChecker.Library
             #region domainuser erkennen
             if (!string.IsNullOrEmpty(userValue) && userValue.Contains("\\"))
             {
-                string[] items = null;
-                items = userValue.Split(System.Convert.ToChar("\\"));
+                string[] items = userValue.Split('\\');
                 domainValue = items[0];
                 userValue = items[1];
             }
@@ -77,10 +76,9 @@ namespace CatChecker.Library
                 {
                     // versuch, der angabe vertrauen zu schenken, ueber windows-login
                     IntPtr intPtrLogon = new IntPtr();
-                    int res = 0;
                     // Success keeps the token in logonTokenValue, and this class never closes it.
                     // A new successful login overwrites the previous token.
-                    res = Functions.LogonUser(userValue, domainValue, passwdValue, LogonType.LOGON32_LOGON_INTERACTIVE, LogonProvider.LOGON32_PROVIDER_WINNT50, ref intPtrLogon);
+                    int res = Functions.LogonUser(userValue, domainValue, passwdValue, LogonType.LOGON32_LOGON_INTERACTIVE, LogonProvider.LOGON32_PROVIDER_WINNT50, ref intPtrLogon);
 
                     // wurde anmeldung gefunden?
                     if (res != 0)
