@@ -58,7 +58,7 @@ namespace CatChecker.Library
             set
             {
                 _SelTabBackColor = value;
-                if (!(backBrush == null))
+                if (backBrush != null)
                     backBrush.Dispose();
                 backBrush = new SolidBrush(_SelTabBackColor);
             }
@@ -166,7 +166,7 @@ namespace CatChecker.Library
                 }
                 else
                 {
-                    forecolor = StateViewer.getStateColor((StateViewer.state)tabPageStates[current.Name]);
+                    forecolor = StateViewer.getStateColor(s);
                 }
             }
             else
