@@ -124,17 +124,15 @@ namespace CatChecker.Library
         private void parse_plugins()
         {
             List<DictionaryEntry> hPlugin = new List<DictionaryEntry>();
-            XmlNodeList domNodeList = null;
             try
             {
-                domNodeList = m_domDocument.GetElementsByTagName(CONF_TAG_PLUGIN);
+                XmlNodeList domNodeList = m_domDocument.GetElementsByTagName(CONF_TAG_PLUGIN);
                 foreach (XmlNode domPluginNode in domNodeList)
                 {
                     Hashtable hPropEntry = new Hashtable();
 
                     //Child-Nodes des Konfigurationsknotens
-                    XmlNodeList domPropList = null;
-                    domPropList = domPluginNode.ChildNodes;
+                    XmlNodeList domPropList = domPluginNode.ChildNodes;
                     foreach (XmlNode domPropNode in domPropList)
                     {
                         // Hashtable.Add throws on a duplicate child element name, which aborts the
@@ -162,17 +160,15 @@ namespace CatChecker.Library
             // On any parse error the entries collected so far are still returned, so the list may
             // be partial rather than empty.
             List<DictionaryEntry> hPlugin = new List<DictionaryEntry>();
-            XmlNodeList domNodeList = null;
             try
             {
-                domNodeList = m_domDocument.GetElementsByTagName(CONF_TAG_PLUGINEXEC);
+                XmlNodeList domNodeList = m_domDocument.GetElementsByTagName(CONF_TAG_PLUGINEXEC);
                 foreach (XmlNode domPluginNode in domNodeList)
                 {
                     Hashtable hPropEntry = new Hashtable();
 
                     //Child-Nodes des Konfigurationsknotens
-                    XmlNodeList domPropList = null;
-                    domPropList = domPluginNode.ChildNodes;
+                    XmlNodeList domPropList = domPluginNode.ChildNodes;
                     foreach (XmlNode domPropNode in domPropList)
                     {
                         hPropEntry.Add(domPropNode.Name, domPropNode.InnerText);
@@ -198,9 +194,8 @@ namespace CatChecker.Library
         {
             if (_isInitialized)
             {
-                XmlNodeList domAttributeList = null;
                 string ret = "";
-                domAttributeList = m_domDocument.GetElementsByTagName("property");
+                XmlNodeList domAttributeList = m_domDocument.GetElementsByTagName("property");
                 if (domAttributeList != null)
                 {
                     foreach (XmlNode domAttributeNode in domAttributeList)
@@ -235,8 +230,7 @@ namespace CatChecker.Library
             if (_isInitialized)
             {
                 List<Hashtable> ret = new List<Hashtable>();
-                XmlNodeList domAttributeList = null;
-                domAttributeList = m_domDocument.GetElementsByTagName("property");
+                XmlNodeList domAttributeList = m_domDocument.GetElementsByTagName("property");
                 if (domAttributeList != null)
                 {
                     foreach (XmlNode domAttributeNode in domAttributeList)
@@ -303,10 +297,9 @@ namespace CatChecker.Library
             if (_isInitialized)
             {
                 List<ConfCriteriaItem> ret = new List<ConfCriteriaItem>();
-                XmlElement domAttributeNode = null;
                 // The id is inserted into the XPath unescaped, so an id containing a quote breaks
                 // the query.
-                domAttributeNode = (XmlElement)m_domDocument.DocumentElement.SelectSingleNode("//property[@id='" + id + "']");
+                XmlElement domAttributeNode = (XmlElement)m_domDocument.DocumentElement.SelectSingleNode("//property[@id='" + id + "']");
                 if (domAttributeNode != null)
                 {
                     XmlNodeList criteriaNodeList = domAttributeNode.GetElementsByTagName("criteria");
@@ -347,9 +340,8 @@ namespace CatChecker.Library
             if (_isInitialized)
             {
                 StateViewer.state retState = StateViewer.state.stateNeutral;
-                XmlElement domAttributeNode = null;
                 bool found = false;
-                domAttributeNode = (XmlElement)m_domDocument.DocumentElement.SelectSingleNode("//property[@id='" + id + "']");
+                XmlElement domAttributeNode = (XmlElement)m_domDocument.DocumentElement.SelectSingleNode("//property[@id='" + id + "']");
                 if (domAttributeNode != null)
                 {
                     XmlNodeList criteriaNodeList = domAttributeNode.GetElementsByTagName("criteria");
