@@ -73,9 +73,6 @@ namespace CatChecker.Library
             this.DrawMode = System.Windows.Forms.TabDrawMode.OwnerDrawFixed;
             this.SelTabForeColor = System.Drawing.Color.Black;
             this.SelTabBackColor = System.Drawing.Color.Empty;
-            // Second brush over the one the setter just made, which is disposed first.
-            backBrush.Dispose();
-            backBrush = new SolidBrush(_SelTabBackColor);
         }
 
         /// <summary>
